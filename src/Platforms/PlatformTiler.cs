@@ -1,0 +1,58 @@
+using UnityEngine;
+
+using Assets.Scripts.Application.Event;
+
+namespace Assets.Scripts.Platforms
+{
+
+	/// <summary>
+	/// Lays out left, centre and right sprites, one per unit, when its target reports a new
+	/// platform.
+	/// </summary>
+	public class PlatformTiler : MonoBehaviour, EventListener<PlatformGenerated>
+	{
+
+		public Sprite leftTile;
+		public Sprite centreTile;
+		public Sprite rightTile;
+
+		public GameObject target;
+
+		void Awake()
+		{
+			EventManager.RegisterListener(this, target);
+		}
+
+		public void HandleEvent(PlatformGenerated evt)
+		{
+			// Length 1 still places both a left and a right tile at the same position; length 4
+			// gives left, two centres and right.
+			int i = 0;
+
+			// Start Tile
+			LoadTile(i++, leftTile);
+
+			// Middle Tiles
+			while (i < evt.Length - 1)
+			{
+				LoadTile(i++, centreTile);
+			}
+
+			// End Tile
+			LoadTile(i, rightTile);
+		}
+
+		private void LoadTile(int position, Sprite sprite)
+		{
+			var tile = PlatformTilePool.instance.Get();
+			tile.GetComponent<SpriteRenderer>().sprite = sprite;
+
+			var loc = new Vector2(position, 0);
+
+			tile.transform.parent = transform;
+			tile.transform.localPosition = loc;
+		}
+
+	}
+
+}

@@ -1,0 +1,62 @@
+using Assets.Scripts.Attributes;
+using UnityEngine;
+using UnityEngine.SocialPlatforms;
+
+namespace Assets.Scripts.UI.Actions {
+    /// <summary>
+    /// Opens the game advertisement link and records the click in analytics.
+    /// </summary>
+    [MonoDoc("If waitForExit is true, the URL will not be opened until the application quits, or the user activates this action again")]
+	public class OpenGameAd : ButtonAction {
+        /// <summary>
+        /// The game object name in the heirarchy for the disabled URL 'on Quit' object.
+        /// </summary>
+        private const string GAME_OBJECT_NAME = "URL Loader - On Quit";
+
+        /// <summary>
+        /// This is the URL to open when this action is activated.
+        /// </summary>
+	    public string URL;
+
+        /// <summary>
+        /// Whether or not the URL should be opened when the application quits, or when the calling object is destroyed
+        /// </summary>
+	    public bool waitForExit;
+
+        /// <summary>
+        /// Whether or not this action has been activated already.
+        /// </summary>
+        private bool activatedOnce;
+
+        /// <summary>
+        /// This is a reference to a URL Loader GameObject, the object has a sole purpose of loading this URL onApplicationQuit only.
+        /// </summary>
+        private GameObject loaderGO;
+
+		/// <summary>
+		/// The link opens at once, the wait flag is cleared and the loader object is destroyed.
+		/// </summary>
+		public override void Preform() {
+		    Open();
+
+            // Destroy the active loader object
+		    waitForExit = false;
+		    // Destroying a null reference does nothing.
+		    Destroy(loaderGO);
+		}
+
+		/// <summary>
+		/// The click is sent to analytics before the link is opened.
+		/// </summary>
+		private void Open() {
+            // Begin the event hit in analytics.
+            Analytics.gua.beginHit(GoogleUniversalAnalytics.HitType.Event);
+            Analytics.gua.addEventCategory("Internal Advertisement");
+            Analytics.gua.addScreenName("AdClicked");
+            Analytics.gua.addSessionControl(false);
+            Analytics.gua.sendHit();
+		    // The link comes from the shared constant, not the URL field.
+		    FOG.API.GoToURL(basic.Constants.adLink);
+		}
+    }
+}

@@ -1,0 +1,9 @@
+using Assets.Scripts.Application.Event;
+
+namespace Assets.Scripts.Utilities {
+    /// <summary>
+    /// Carries no data. The event type alone signals a resume.
+    /// </summary>
+    public class GameResumed : GameEvent {
+    }
+}
