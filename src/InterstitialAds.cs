@@ -1,7 +1,5 @@
 using UnityEngine;
 
-using GoogleMobileAds;
-using GoogleMobileAds.Api;
 using Assets.Scripts.Attributes;
 using Assets.Scripts;
 

@@ -1,6 +1,4 @@
 using UnityEngine;
-using GoogleMobileAds;
-using GoogleMobileAds.Api;
 using MELRATEC;
 using Assets.Scripts.Ads;
 using Assets.Scripts.Application.Event;

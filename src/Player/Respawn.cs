@@ -2,7 +2,6 @@ using Assets.Scripts.Application.Event;
 using Assets.Scripts.Player;
 using Assets.Scripts.Utilities.Extensions;
 using UnityEngine;
-using UnityEngine.SocialPlatforms;
 
 namespace Assets.Scripts.Player {
     /// <summary>
@@ -163,7 +162,7 @@ namespace Assets.Scripts.Player {
                 basic.Constants.showAd = false;
 			    // Reloading the current scene resets the level; the saved high score survives
 			    // through PlayerPrefs.
-			    Application.LoadLevel(Application.loadedLevel);
+			    UnityEngine.Application.LoadLevel(UnityEngine.Application.loadedLevel);
 				}
 			}
 		}

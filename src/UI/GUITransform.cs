@@ -202,7 +202,7 @@ namespace Assets.Scripts.UI
 		{
 			// Outside play mode Update is not driven every frame, so values are recomputed on
 			// request.
-			if(!Application.isPlaying)
+			if(!UnityEngine.Application.isPlaying)
 			{
 				Update();
 			}
@@ -215,7 +215,7 @@ namespace Assets.Scripts.UI
 		/// </summary>
 		public Vector2 GetPixelDimensions()
 		{
-			if(!Application.isPlaying)
+			if(!UnityEngine.Application.isPlaying)
 			{
 				Update();
 			}

@@ -16,7 +16,7 @@ namespace Assets.Scripts.UI.Actions {
 		/// </summary>
 		public override void Preform() {
 			// The scene index is loaded at once.
-			Application.LoadLevel(this.sceneIndex);
+			UnityEngine.Application.LoadLevel(this.sceneIndex);
 		}
 	}
 }

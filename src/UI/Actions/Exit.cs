@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.SocialPlatforms;
 
 namespace Assets.Scripts.UI.Actions {
     /// <summary>
@@ -12,7 +11,7 @@ namespace Assets.Scripts.UI.Actions {
         /// </summary>
         public override void Preform() {
             // Application.Quit has no effect in the editor.
-            Application.Quit();
+            UnityEngine.Application.Quit();
         }
 
     }

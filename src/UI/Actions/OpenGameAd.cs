@@ -1,6 +1,5 @@
 using Assets.Scripts.Attributes;
 using UnityEngine;
-using UnityEngine.SocialPlatforms;
 
 namespace Assets.Scripts.UI.Actions {
     /// <summary>

@@ -151,7 +151,7 @@ namespace Assets.Scripts.UI.Framework
         {
             // Because of ExecuteInEditMode, OnGUI also runs in the editor, and this guard keeps
             // actions from firing there.
-            if (!Application.isPlaying)
+            if (!UnityEngine.Application.isPlaying)
             {
                 return;
             }

@@ -117,7 +117,7 @@ namespace Assets.Scripts.UI.Framework
         {
             // ExecuteInEditMode runs OnGUI in the editor as well, so actions are limited to play
             // mode.
-            if (!Application.isPlaying)
+            if (!UnityEngine.Application.isPlaying)
             {
                 return;
             }

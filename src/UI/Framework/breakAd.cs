@@ -159,7 +159,7 @@ namespace Assets.Scripts.UI.Framework
         private void ExecuteActions(ButtonEvent bEvent)
         {
             // Actions run only in play mode, because ExecuteInEditMode also draws in the editor.
-            if (!Application.isPlaying)
+            if (!UnityEngine.Application.isPlaying)
             {
                 return;
             }

@@ -1,7 +1,6 @@
 using UnityEngine;
 using Assets.Scripts.Attributes;
 using System;
-using Assets.Scripts.Enums;
 using Assets.Scripts.Utilities;
 using Assets.Scripts.Utilities.Extensions;
 

@@ -1,0 +1,8 @@
+namespace Assets.Scripts.Utilities
+{
+	public enum GameState
+	{
+		PAUSE,
+		RESUME
+	}
+}
