@@ -7,10 +7,9 @@ using Assets.Scripts.Player;
 namespace Assets.Scripts.Ads
 {
     /// <summary>
-    /// Only PlayerDied is registered with the EventManager here; the PlayerRevived overload is not
-    /// registered.
+    /// Shows the death menu on PlayerDied and hides it again on PlayerRevived.
     /// </summary>
-    public class InterstitialOnDeath : MonoBehaviour, IEventListener, EventListener<PlayerDied>
+    public class InterstitialOnDeath : MonoBehaviour, IEventListener, EventListener<PlayerDied>, EventListener<PlayerRevived>
     {
         public GameObject act;
         public GameObject act2;
@@ -31,6 +30,7 @@ namespace Assets.Scripts.Ads
         void Start()
         {
             EventManager.RegisterListener<PlayerDied>(this);
+            EventManager.RegisterListener<PlayerRevived>(this);
         }
 
         private string SelectID()

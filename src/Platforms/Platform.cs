@@ -75,6 +75,7 @@ namespace Assets.Scripts.Platforms
 		public void Load(Vector2 position, int length)
 		{
 			this.Length = length;
+			jumpedOver = false;
 
 			// Account for the tile offset
 			var tilePosition = position.x + 0.5f;
