@@ -41,6 +41,16 @@ namespace Game.Tests
 			return new GameObject(name ?? typeof(T).Name).AddComponent<T>();
 		}
 
+		/// <summary>A body of the given size; a kinematic one stays where it is put.</summary>
+		public static GameObject Body(string name, Vector2 position, Vector2 size, bool kinematic)
+		{
+			var go = new GameObject(name);
+			go.transform.position = position;
+			go.AddComponent<Rigidbody2D>().isKinematic = kinematic;
+			go.AddComponent<BoxCollider2D>().size = size;
+			return go;
+		}
+
 		/// <summary>What act writes to the log.</summary>
 		public static string Log(Action act)
 		{
