@@ -26,6 +26,7 @@ namespace Game.Tests
 			Host.Scenes.Add(build);
 			Host.Scenes.AddRange(levels);
 			Time.timeScale = 1;
+			Host.Release("Jump");
 			PlayerPrefs.DeleteAll();
 			Application.LoadLevel(0);
 			Run(frames);
