@@ -154,6 +154,15 @@ namespace UnityEngine
 		internal static void Pop() { if (offsets.Count > 0) offsets.Pop(); }
 
 		private static string Quote(string text) { return "\"" + text + "\""; }
+
+		/// <summary>The font size, text colour and background of a style, where they are not the defaults.</summary>
+		private static string Styled(GUIStyle style)
+		{
+			if (style == null) return "";
+			var extra = style.fontSize == 0 ? "" : " font " + style.fontSize;
+			if (style.normal.textColor != Color.black) extra += " textColor " + style.normal.textColor;
+			return style.normal.background == null ? extra : extra + " over " + style.normal.background.name;
+		}
 		private static string Name(Texture t) { return t == null ? "none" : t.name; }
 
 		private static bool Released(Rect rect)
@@ -164,13 +173,13 @@ namespace UnityEngine
 			return true;
 		}
 
-		public static void Label(Rect position, string text, GUIStyle style = null) { Host.Record("Label", position, Quote(text)); }
+		public static void Label(Rect position, string text, GUIStyle style = null) { Host.Record("Label", position, Quote(text), Styled(style)); }
 		public static void Label(Rect position, GUIContent content, GUIStyle style = null) { Label(position, content.text, style); }
-		public static void Box(Rect position, string text, GUIStyle style = null) { Host.Record("Box", position, Quote(text)); }
+		public static void Box(Rect position, string text, GUIStyle style = null) { Host.Record("Box", position, Quote(text), Styled(style)); }
 
 		public static bool Button(Rect position, string text, GUIStyle style = null)
 		{
-			Host.Record("Button", position, Quote(text));
+			Host.Record("Button", position, Quote(text), Styled(style));
 			return Released(position);
 		}
 
@@ -191,7 +200,7 @@ namespace UnityEngine
 		public static string TextField(Rect position, string text, int maxLength, GUIStyle style)
 		{
 			text = text ?? string.Empty;
-			Host.Record("TextField", position, Quote(text));
+			Host.Record("TextField", position, Quote(text), Styled(style));
 			var e = Event.current;
 			if (e.type == EventType.KeyDown && ToScreen(position).Contains(e.mousePosition))
 			{

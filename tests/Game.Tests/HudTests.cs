@@ -1,6 +1,5 @@
 using System.Linq;
 using Assets.Scripts.Player;
-using Assets.Scripts.UI;
 using Assets.Scripts.UI.Framework;
 using Assets.Scripts.UI.Menus;
 using UnityEngine;
@@ -10,21 +9,9 @@ namespace Game.Tests
 {
 	public class HudTests
 	{
-		/// <summary>A GUI object at the top left, its size in pixels.</summary>
-		public static T Gui<T>(float width, float height, float x = 0, float y = 0) where T : GUIObject
-		{
-			var gui = Scene.Add<T>();
-			gui.skin = new GUISkin();
-			var t = gui.GetComponent<GUITransform>();
-			t.positionMode = t.dimensionsMode = Mode.Pixels;
-			t.userPosition = new Vector2(x, y);
-			t.userDimensions = new Vector2(width, height);
-			return gui;
-		}
-
 		private static void Tutorial()
 		{
-			var panel = Gui<Panel>(100, 20);
+			var panel = Scene.Gui<Panel>(100, 20);
 			panel.background = new Texture2D(1, 1) { name = "panel" };
 			var text = panel.gameObject.AddComponent<Text>();
 			text.text = "Press [jump]!";
@@ -37,7 +24,7 @@ namespace Game.Tests
 		{
 			Scene.Load(Tutorial, 2, Tutorial);
 			var panel = Object.FindObjectsOfType<Panel>().Single();
-			Assert.Contains("Label (0, 0, 100, 20) \"Press Space!\"", Host.Drawn);
+			Assert.Contains(Host.Drawn, d => d.StartsWith("Label (0, 0, 100, 20) \"Press Space!\""));
 			Host.Press("Jump");
 			Scene.Run(1);
 			Assert.False(panel.gameObject.activeSelf);
@@ -53,7 +40,7 @@ namespace Game.Tests
 			Scene.Load(() =>
 			{
 				PlayerPrefs.SetInt("score", 4521);
-				var font = Gui<spriteFont>(40, 50);
+				var font = Scene.Gui<spriteFont>(40, 50);
 				font.background = new Texture2D(400, 50) { name = "digits" };
 				font.edge = new Texture2D(8, 4) { name = "edge" };
 				font.corner = new Texture2D(4, 4) { name = "corner" };
@@ -72,7 +59,7 @@ namespace Game.Tests
 		public void CurrentScoreIsDrawnUnpadded()
 		{
 			basic.Constants.currentScore = 305;
-			Scene.Load(() => Gui<spriteFont2>(40, 50, 10).background = new Texture2D(400, 50) { name = "digits" });
+			Scene.Load(() => Scene.Gui<spriteFont2>(40, 50, 10).background = new Texture2D(400, 50) { name = "digits" });
 			Assert.Equal(new[] { "(10, 0, 40, 50) digits coords (0.3, 0, 0.1, 1)", "(38, 0, 40, 50) digits coords (0, 0, 0.1, 1)", "(66, 0, 40, 50) digits coords (0.5, 0, 0.1, 1)" },
 				Host.Drawn.Select(d => d.Substring(d.IndexOf(' ') + 1)));
 		}

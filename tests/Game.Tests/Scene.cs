@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using Assets.Scripts.Application.Event;
+using Assets.Scripts.UI;
 using UnityEngine;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
@@ -50,6 +51,28 @@ namespace Game.Tests
 			go.AddComponent<Rigidbody2D>().isKinematic = kinematic;
 			go.AddComponent<BoxCollider2D>().size = size;
 			return go;
+		}
+
+		/// <summary>A GUI object with a skin, placed from the top left in pixels.</summary>
+		public static T Gui<T>(float width, float height, float x = 0, float y = 0) where T : GUIObject
+		{
+			var gui = Add<T>();
+			gui.skin = new GUISkin();
+			var t = gui.GetComponent<GUITransform>();
+			t.positionMode = t.dimensionsMode = Mode.Pixels;
+			t.userPosition = new Vector2(x, y);
+			t.userDimensions = new Vector2(width, height);
+			return gui;
+		}
+
+		public static Texture2D Tex(string name, int width = 100, int height = 50)
+		{
+			return new Texture2D(width, height) { name = name };
+		}
+
+		public static Sprite Sprite(string name, int width = 100, int height = 50)
+		{
+			return UnityEngine.Sprite.Create(Tex(name, width, height), new Rect(0, 0, width, height), Vector2.zero);
 		}
 
 		/// <summary>What act writes to the log.</summary>

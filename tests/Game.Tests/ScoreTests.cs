@@ -91,14 +91,14 @@ namespace Game.Tests
 			Assert.Equal("cheer\nten\n", log.Replace("play ", ""));
 			Assert.Equal(Color.red, milestones.particleSystem.startColor);
 			Assert.True(milestones.particleSystem.isPlaying);
-			Assert.Contains(Host.Drawn, d => d.StartsWith("Label") && d.EndsWith("\"Ten\""));
+			Assert.Contains(Host.Drawn, d => d.StartsWith("Label") && d.Contains("\"Ten\""));
 
 			Assert.Empty(Scene.Log(() => EventManager.Trigger(new NewScoreSet(15))));
 			log = Scene.Log(() => EventManager.Trigger(new NewScoreSet(35)));
 			Scene.Run(1);
 			Assert.Equal("cheer\ncheer\n", log.Replace("play ", ""));
 			Assert.Equal(Color.green, milestones.particleSystem.startColor);
-			Assert.Contains(Host.Drawn, d => d.EndsWith("\"Thirty\""));
+			Assert.Contains(Host.Drawn, d => d.Contains("\"Thirty\""));
 		}
 
 		[Fact]
@@ -109,11 +109,10 @@ namespace Game.Tests
 			popup.Popup("Hi", new Vector2(0.5f, 0.5f));
 
 			Scene.Run(1);
-			Assert.Equal("Box (388, 294, 24, 24) \"\" color RGBA(1, 0, 0, 1)", Host.Drawn[0]);
-			Assert.StartsWith("Label (394, 300, 12, 12) \"Hi\"", Host.Drawn[1]);
+			Assert.Equal("Box (388, 294, 24, 24) \"\" font 10 color RGBA(1, 0, 0, 1)", Host.Drawn[0]);
+			Assert.Equal("Label (394, 300, 12, 12) \"Hi\" font 10 color RGBA(1, 0, 0, 1)", Host.Drawn[1]);
 			Scene.Run(15);
-			Assert.StartsWith("Label (394, 285, 12, 12) \"Hi\" color RGBA(1, 0, 0, 0.5)", Host.Drawn[1]);
-			Assert.Equal(0.5f, popup.style.normal.textColor.a, 3);
+			Assert.Equal("Label (394, 285, 12, 12) \"Hi\" font 10 textColor RGBA(0, 0, 0, 0.5) color RGBA(1, 0, 0, 0.5)", Host.Drawn[1]);
 			Scene.Run(45);
 			Assert.Empty(Host.Drawn);
 		}
