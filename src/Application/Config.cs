@@ -82,9 +82,9 @@ namespace Assets.Scripts.Application
 			var expr = nav.Compile(xPath);
 			var res = nav.Select(expr);
 			// Only the first matching node is read; further matches are ignored.
-			res.MoveNext();
+			var found = res.MoveNext();
 
-			if (res.Current == null || res.Current.Value == null)
+			if (!found || res.Current == null || res.Current.Value == null)
 			{
 				Debug.LogError("Invalid xPath to XML config file: '" + xPath + "'");
 				return null;

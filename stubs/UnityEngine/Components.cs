@@ -302,8 +302,6 @@ namespace UnityEngine
 			pixels = colors;
 		}
 
-		public Color GetPixel(int x, int y) { return pixels == null ? Color.white : pixels[y * width + x]; }
-
 		public void Apply() { }
 	}
 

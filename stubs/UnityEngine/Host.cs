@@ -61,6 +61,30 @@ namespace UnityEngine
 		/// <summary>Runs one frame of the given length in seconds.</summary>
 		public static void Frame(float seconds = 1 / 60f)
 		{
+			try
+			{
+				RunFrame(seconds);
+			}
+			finally
+			{
+				toDestroy.Clear();
+				buttonsDown.Clear();
+				buttonsUp.Clear();
+				keysDown.Clear();
+				clickPending = false;
+				typed = string.Empty;
+				inFrame = false;
+			}
+			if (pendingLevel >= 0)
+			{
+				var level = pendingLevel;
+				pendingLevel = -1;
+				LoadLevel(level);
+			}
+		}
+
+		private static void RunFrame(float seconds)
+		{
 			inFrame = true;
 			frameCount++;
 			Drawn.Clear();
@@ -84,26 +108,11 @@ namespace UnityEngine
 			{
 				GUIPass(EventType.MouseDown);
 				GUIPass(EventType.MouseUp);
-				clickPending = false;
 			}
-			if (typed.Length > 0)
-			{
-				GUIPass(EventType.KeyDown);
-				typed = string.Empty;
-			}
+			if (typed.Length > 0) GUIPass(EventType.KeyDown);
 			GUIPass(EventType.Repaint);
 
 			FlushDestroys();
-			buttonsDown.Clear();
-			buttonsUp.Clear();
-			keysDown.Clear();
-			inFrame = false;
-			if (pendingLevel >= 0)
-			{
-				var level = pendingLevel;
-				pendingLevel = -1;
-				LoadLevel(level);
-			}
 		}
 
 		internal static void Register(GameObject go) { objects.Add(go); }
@@ -156,6 +165,7 @@ namespace UnityEngine
 				{
 					c.awoken = true;
 					Send(c, "Awake");
+					if (c.destroyed) continue;
 				}
 				bool on = active && c.awoken && (!(c is Behaviour) || ((Behaviour)c).enabled);
 				if (on && !c.enabledState)
