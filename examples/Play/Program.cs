@@ -178,7 +178,7 @@ public static class Program
 		var jump = player.AddComponent<Jump>();
 		jump.velocityCurve = new AnimationCurve(new Keyframe(0, 7), new Keyframe(0.25f, 6), new Keyframe(0.4f, 2));
 		jump.clip = Clip("jump");
-		jump.extraControlSpeedLimit = -2;
+		jump.extraControlSpeedLimit = 2;
 		player.AddComponent<GroundDetect>();
 		player.AddComponent<PerfectLandingCheck>().leftMargin = 0.5f;
 		player.AddComponent<PlayerNitroBoost>();
@@ -219,6 +219,7 @@ public static class Program
 		var hint = tutorial.gameObject.AddComponent<Text>();
 		hint.text = "Press [jump] to jump";
 		hint.fontSizeRatio = 0.5f;
+		hint.textColor = Color.white;
 		hint.skin = skin;
 		tutorial.gameObject.AddComponent<TutorialInfo>();
 
@@ -233,6 +234,7 @@ public static class Program
 		var gameOver = Gui<Text>("Game Over", 0, -250, 300, 50);
 		gameOver.text = "Game over";
 		gameOver.fontSizeRatio = 0.6f;
+		gameOver.textColor = Color.white;
 		var sound = Button("Sound", 100, -150, 180, 50);
 		sound.gameObject.AddComponent<ToggleVolume>();
 		var more = Button("More games", 0, 80, 180, 50);
