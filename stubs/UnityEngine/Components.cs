@@ -77,8 +77,9 @@ namespace UnityEngine
 		{
 			var all = Host.SceneObjects().Where(o => o.activeInHierarchy).ToList();
 			var colliders = all.SelectMany(o => o.GetComponents<BoxCollider2D>()).Where(c => c.enabled).ToList();
-			triggers.RemoveWhere(p => !colliders.Contains(p.Item1) || !colliders.Contains(p.Item2));
-			contacts.RemoveWhere(p => !colliders.Contains(p.Item1) || !colliders.Contains(p.Item2));
+			var live = new HashSet<Collider2D>(colliders);
+			triggers.RemoveWhere(p => !live.Contains(p.Item1) || !live.Contains(p.Item2));
+			contacts.RemoveWhere(p => !live.Contains(p.Item1) || !live.Contains(p.Item2));
 			foreach (var body in all.Select(o => o.rigidbody2D).Where(b => b != null && !b.isKinematic))
 			{
 				body.velocity += gravity * body.gravityScale * dt;
@@ -88,10 +89,12 @@ namespace UnityEngine
 				foreach (var other in colliders.Where(c => c.gameObject != body.gameObject))
 				{
 					var pair = (box, other);
+					var a = box.WorldBox;
+					var b = other.WorldBox;
+					Overlap(a, b, out float ox, out float oy);
 					if (box.isTrigger || other.isTrigger)
 					{
-						Overlap(box.WorldBox, other.WorldBox, out float tx, out float ty);
-						if (tx > 0 && ty > 0)
+						if (ox > 0 && oy > 0)
 						{
 							if (triggers.Add(pair))
 							{
@@ -102,24 +105,21 @@ namespace UnityEngine
 						else triggers.Remove(pair);
 						continue;
 					}
-					Overlap(box.WorldBox, other.WorldBox, out float ox, out float oy);
 					if (ox > 0 && oy > 0)
 					{
-						var a = box.WorldBox;
-						var b = other.WorldBox;
 						var p = body.transform.position;
 						if (ox < oy)
 						{
-							p.x += a.x + a.width / 2 < b.x + b.width / 2 ? -ox : ox;
+							p.x += a.center.x < b.center.x ? -ox : ox;
 							body.velocity.x = 0;
 						}
 						else
 						{
-							p.y += a.y + a.height / 2 < b.y + b.height / 2 ? -oy : oy;
+							p.y += a.center.y < b.center.y ? -oy : oy;
 							body.velocity.y = 0;
 						}
 						body.transform.position = p;
-						Overlap(box.WorldBox, other.WorldBox, out ox, out oy);
+						Overlap(box.WorldBox, b, out ox, out oy);
 					}
 					bool touching = (ox > -Touch && oy > Touch) || (oy > -Touch && ox > Touch);
 					if (touching && contacts.Add(pair))
@@ -151,13 +151,13 @@ namespace UnityEngine
 			var contact = new ContactPoint2D();
 			if (oy >= ox)
 			{
-				bool right = a.x + a.width / 2 > b.x + b.width / 2;
+				bool right = a.center.x > b.center.x;
 				contact.normal = new Vector2(right ? 1 : -1, 0);
 				contact.point = new Vector2(right ? b.xMax : b.x, Math.Max(a.y, b.y) + oy / 2);
 			}
 			else
 			{
-				bool above = a.y + a.height / 2 > b.y + b.height / 2;
+				bool above = a.center.y > b.center.y;
 				contact.normal = new Vector2(0, above ? 1 : -1);
 				contact.point = new Vector2(Math.Max(a.x, b.x) + ox / 2, above ? b.yMax : b.y);
 			}
@@ -287,8 +287,6 @@ namespace UnityEngine
 
 	public class Texture2D : Texture
 	{
-		private Color[] pixels;
-
 		public Texture2D(int width, int height)
 		{
 			this.width = width;
@@ -299,7 +297,6 @@ namespace UnityEngine
 		public void SetPixels(Color[] colors)
 		{
 			if (colors.Length != width * height) throw new ArgumentException("Array size must be width * height");
-			pixels = colors;
 		}
 
 		public void Apply() { }

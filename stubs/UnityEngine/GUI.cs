@@ -139,7 +139,7 @@ namespace UnityEngine
 
 		private static Vector2 Offset { get { return offsets.Count == 0 ? Vector2.zero : offsets.Peek(); } }
 
-		internal static void BeginPass(bool repaint)
+		internal static void BeginPass()
 		{
 			offsets.Clear();
 			matrix = Matrix4x4.identity;
@@ -214,10 +214,10 @@ namespace UnityEngine
 		public static int SelectionGrid(Rect position, int selected, GUIContent[] contents, int xCount, GUIStyle style)
 		{
 			Host.Record("SelectionGrid", position, Quote(string.Join("|", contents.Select(c => c.text))), " selected " + selected);
+			if (!Released(position)) return selected;
 			var e = Event.current;
 			int rows = (contents.Length + xCount - 1) / xCount;
 			var screen = ToScreen(position);
-			if (!Released(position)) return selected;
 			int column = (int)((e.mousePosition.x - screen.x) / (screen.width / xCount));
 			int row = (int)((e.mousePosition.y - screen.y) / (screen.height / rows));
 			int cell = row * xCount + column;

@@ -23,7 +23,7 @@ namespace UnityEngine
 		private static readonly List<GameObject> objects = new List<GameObject>();
 		private static readonly List<Object> toDestroy = new List<Object>();
 		private static readonly List<Coroutine> coroutines = new List<Coroutine>();
-		private static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
+		private static readonly Dictionary<(Type, string, bool), MethodInfo> methods = new Dictionary<(Type, string, bool), MethodInfo>();
 		private static bool inFrame, building;
 		private static int pendingLevel = -1;
 		internal static int frameCount;
@@ -310,7 +310,7 @@ namespace UnityEngine
 		private static void GUIPass(EventType type)
 		{
 			Event.current = new Event { type = type, mousePosition = pointer, character = typed };
-			GUI.BeginPass(type == EventType.Repaint);
+			GUI.BeginPass();
 			SendAll("OnGUI");
 		}
 
@@ -327,8 +327,9 @@ namespace UnityEngine
 		internal static void Send(Component c, string message, object arg = null)
 		{
 			var type = c.GetType();
+			var key = (type, message, arg != null);
 			MethodInfo method;
-			if (!methods.TryGetValue((type, message + (arg == null ? "" : "(arg)")), out method))
+			if (!methods.TryGetValue(key, out method))
 			{
 				for (var t = type; t != null && method == null; t = t.BaseType)
 				{
@@ -336,7 +337,7 @@ namespace UnityEngine
 						.Where(m => m.Name == message && m.GetParameters().Length <= (arg == null ? 0 : 1));
 					method = candidates.OrderByDescending(m => m.GetParameters().Length).FirstOrDefault();
 				}
-				methods[(type, message + (arg == null ? "" : "(arg)"))] = method;
+				methods[key] = method;
 			}
 			if (method == null) return;
 			try

@@ -103,23 +103,16 @@ namespace Game.Tests
 			from.AddObject(new Item { name = "x" });
 			from.AddObject(new Item { name = "y" });
 			Click();
-			Assert.Equal(("xy", ""), (Names(from), Names(to)));
+			Assert.Equal(("xy", ""), (Scene.Names(from), Scene.Names(to)));
 
 			Host.Click(100, 180);
 			Scene.Run(1);
 			Click();
-			Assert.Equal(("xy", "y"), (Names(from), Names(to)));
+			Assert.Equal(("xy", "y"), (Scene.Names(from), Scene.Names(to)));
 			mover.shouldAdd = false;
 			mover.shouldRemove = true;
 			Click();
-			Assert.Equal(("x", "y"), (Names(from), Names(to)));
-		}
-
-		private static string Names(ItemList list)
-		{
-			var names = "";
-			for (var e = list.GetEnumerator(); e.MoveNext();) names += e.Current.GetName();
-			return names;
+			Assert.Equal(("x", "y"), (Scene.Names(from), Scene.Names(to)));
 		}
 
 		[Fact]

@@ -242,9 +242,7 @@ namespace Game.Tests
 			Assert.Equal(0, list.GetSelectedIndex());
 			list.AddObjectAt(new Item { name = "d" }, 1, true);
 			list.AddObjectAt(new Item { name = "e" }, 0, false);
-			var names = new List<string>();
-			for (var e = list.GetEnumerator(); e.MoveNext();) names.Add(e.Current.GetName());
-			Assert.Equal(new[] { "e", "a", "d" }, names);
+			Assert.Equal("ead", Scene.Names(list));
 
 			list.Clear();
 			list.AddObject(new Item { name = "a" });

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using Assets.Scripts.Application.Event;
 using Assets.Scripts.UI;
+using Assets.Scripts.UI.Framework;
 using UnityEngine;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
@@ -73,6 +74,14 @@ namespace Game.Tests
 		public static Sprite Sprite(string name, int width = 100, int height = 50)
 		{
 			return UnityEngine.Sprite.Create(Tex(name, width, height), new Rect(0, 0, width, height), Vector2.zero);
+		}
+
+		/// <summary>The names of a list's items, in order, as one string.</summary>
+		public static string Names(ItemList list)
+		{
+			var names = "";
+			for (var e = list.GetEnumerator(); e.MoveNext();) names += e.Current.GetName();
+			return names;
 		}
 
 		/// <summary>What act writes to the log.</summary>
