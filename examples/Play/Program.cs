@@ -36,7 +36,7 @@ public static class Program
 		Status();
 
 		string line;
-		while ((line = Console.ReadLine()) != null)
+		while (!Host.Quit && (line = Console.ReadLine()) != null)
 		{
 			var words = line.Trim().Split(' ', 2);
 			var rest = words.Length > 1 ? words[1] : string.Empty;
@@ -158,6 +158,14 @@ public static class Program
 		initial.loadOnStart = true;
 		initial.lengthOnStart = 10;
 		initial.transform.position = new Vector3(-6, -2);
+		var decoration = Add<SpriteRenderer>("Decoration");
+		Host.Prefab(decoration.gameObject);
+		var decorations = initial.gameObject.AddComponent<PlatformDecoration>();
+		decorations.tilePrefab = decoration.gameObject;
+		decorations.sprites = new[] { Sprite("grass", 50, 50) };
+		decorations.minCountPerUnit = 0.2f;
+		decorations.maxCountPerUnit = 0.5f;
+		decorations.parent = initial.transform;
 
 		var generation = Add<PlatformGeneration>("Platform Generation");
 		generation.prefabs = new[] { new PlatformProperties { prefab = PlatformPrefab(), spawnWeight = 1 } };
@@ -204,6 +212,7 @@ public static class Program
 		pauseMenu.background = Tex("panel", 64, 64);
 		var resume = Button("Resume", 0, 0, 200, 50);
 		resume.transform.parent = pauseMenu.transform;
+		resume.GetComponent<GUITransform>().userDimensions = new Vector2(200f / 300, 50f / 200);
 		resume.gameObject.AddComponent<SetGameState>().state = GameState.RESUME;
 		var closeMenu = resume.gameObject.AddComponent<GameObjectActivity>();
 		closeMenu.activate = new GameObject[0];
@@ -228,6 +237,7 @@ public static class Program
 		deathPanel.background = Tex("panel", 64, 64);
 		var menu = Button("Menu", -100, -150, 180, 50);
 		menu.gameObject.AddComponent<ChangeScene>().sceneIndex = 0;
+		menu.gameObject.AddComponent<SetGameState>().state = GameState.RESUME;
 		var breakAd = Gui<breakAd>("Break Ad", 0, -40, 300, 120);
 		breakAd.upSprite = breakAd.hoverSprite = breakAd.downSprite = Sprite("break ad sprite", 300, 120);
 		Action<OpenGameAd>(breakAd);
@@ -284,14 +294,6 @@ public static class Program
 			new PickupProperties { prefab = jumpBoost.gameObject, spawnChance = 0.15f },
 			new PickupProperties { prefab = nitro.gameObject, spawnChance = 0.15f }
 		};
-		var decoration = Add<SpriteRenderer>("Decoration");
-		Host.Prefab(decoration.gameObject);
-		var decorations = platform.gameObject.AddComponent<PlatformDecoration>();
-		decorations.tilePrefab = decoration.gameObject;
-		decorations.sprites = new[] { Sprite("grass", 50, 50) };
-		decorations.minCountPerUnit = 0.2f;
-		decorations.maxCountPerUnit = 0.5f;
-		decorations.parent = platform.transform;
 		Host.Prefab(platform.gameObject);
 		return platform.gameObject;
 	}
