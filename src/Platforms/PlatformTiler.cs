@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 using Assets.Scripts.Application.Event;
@@ -18,6 +19,8 @@ namespace Assets.Scripts.Platforms
 
 		public GameObject target;
 
+		private readonly List<GameObject> tiles = new List<GameObject>();
+
 		void Awake()
 		{
 			EventManager.RegisterListener(this, target);
@@ -28,6 +31,12 @@ namespace Assets.Scripts.Platforms
 			// Length 1 still places both a left and a right tile at the same position; length 4
 			// gives left, two centres and right.
 			int i = 0;
+
+			// Frees the tiles of the last load that no other platform has taken since.
+			foreach (var old in tiles)
+				if (old.transform.parent == transform)
+					old.SetActive(false);
+			tiles.Clear();
 
 			// Start Tile
 			LoadTile(i++, leftTile);
@@ -51,6 +60,7 @@ namespace Assets.Scripts.Platforms
 
 			tile.transform.parent = transform;
 			tile.transform.localPosition = loc;
+			tiles.Add(tile);
 		}
 
 	}

@@ -150,10 +150,12 @@ namespace Assets.Scripts.Score {
             if ( background ) {
                 // The background alpha follows the text alpha.
                 backgroundColor.a = alpha;
+                var previous = GUI.color;
                 GUI.color = backgroundColor;
 
                 // The frame is the label rect scaled by the multiplier.
                 GUI.Box(rect.Expand(backgroundMultiplier), string.Empty, style);
+                GUI.color = previous;
             }
 
             // Display it on the screen.

@@ -146,6 +146,12 @@ namespace Game.Tests
 			Assert.Equal(new[] { "left", "centre", "centre", "right" }, tiles.Select(t => t.GetComponent<SpriteRenderer>().sprite.name));
 			Assert.Equal(new[] { 3.5f, 4.5f, 5.5f, 6.5f }, tiles.Select(t => t.position.x));
 			Assert.Equal(0, pool.childCount);
+
+			// Reloaded shorter from the pool: the earlier tiles are freed and two of them reused.
+			platform.Load(new Vector2(0, 1), 2);
+			var active = platform.transform.Cast<Transform>().Where(t => t.gameObject.activeSelf).ToList();
+			Assert.Equal(new[] { "left", "right" }, active.Select(t => t.GetComponent<SpriteRenderer>().sprite.name));
+			Assert.Equal(4, platform.transform.childCount);
 		}
 
 		[Fact]

@@ -110,9 +110,9 @@ namespace Game.Tests
 
 			Scene.Run(1);
 			Assert.Equal("Box (388, 294, 24, 24) \"\" font 10 color RGBA(1, 0, 0, 1)", Host.Drawn[0]);
-			Assert.Equal("Label (394, 300, 12, 12) \"Hi\" font 10 color RGBA(1, 0, 0, 1)", Host.Drawn[1]);
+			Assert.Equal("Label (394, 300, 12, 12) \"Hi\" font 10", Host.Drawn[1]);
 			Scene.Run(15);
-			Assert.Equal("Label (394, 285, 12, 12) \"Hi\" font 10 textColor RGBA(0, 0, 0, 0.5) color RGBA(1, 0, 0, 0.5)", Host.Drawn[1]);
+			Assert.Equal("Label (394, 285, 12, 12) \"Hi\" font 10 textColor RGBA(0, 0, 0, 0.5)", Host.Drawn[1]);
 			Scene.Run(45);
 			Assert.Empty(Host.Drawn);
 		}
