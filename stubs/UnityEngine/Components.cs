@@ -176,7 +176,7 @@ namespace UnityEngine
 
 		public static Camera main
 		{
-			get { return Object.FindObjectsOfType<Camera>().FirstOrDefault(c => c.tag == "MainCamera" && c.gameObject.activeInHierarchy); }
+			get { return Object.FindObjectsOfType<Camera>().FirstOrDefault(c => c.tag == "MainCamera"); }
 		}
 
 		private float HalfWidth { get { return orthographicSize * Screen.width / Screen.height; } }

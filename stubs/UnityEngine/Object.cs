@@ -48,7 +48,7 @@ namespace UnityEngine
 
 		public static T[] FindObjectsOfType<T>() where T : Object
 		{
-			return Host.SceneObjects().SelectMany(go => go.components.OfType<T>().Concat(new[] { go }.OfType<T>())).ToArray();
+			return Host.SceneObjects().Where(go => go.activeInHierarchy).SelectMany(go => go.components.OfType<T>().Concat(new[] { go }.OfType<T>())).ToArray();
 		}
 
 		internal Object CloneMembers() { return (Object)MemberwiseClone(); }

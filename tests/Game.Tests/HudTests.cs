@@ -9,7 +9,9 @@ namespace Game.Tests
 {
 	public class HudTests
 	{
-		private static void Tutorial()
+		private GameObject tutorial;
+
+		private void Tutorial()
 		{
 			var panel = Scene.Gui<Panel>(100, 20);
 			panel.background = new Texture2D(1, 1) { name = "panel" };
@@ -17,6 +19,7 @@ namespace Game.Tests
 			text.text = "Press [jump]!";
 			text.skin = panel.skin;
 			panel.gameObject.AddComponent<TutorialInfo>();
+			tutorial = panel.gameObject;
 		}
 
 		[Fact]
@@ -31,7 +34,7 @@ namespace Game.Tests
 
 			Application.LoadLevel(1);
 			Scene.Run(1);
-			Assert.False(Object.FindObjectsOfType<GameObject>().Single(o => o.GetComponent<TutorialInfo>() != null).activeSelf);
+			Assert.False(tutorial.activeSelf);
 		}
 
 		[Fact]

@@ -133,7 +133,7 @@ namespace Game.Tests
 		[Fact]
 		public void GameStartAlertsEveryUpdatableOnceALevel()
 		{
-			Counter first = null, second = null;
+			Counter first = null, second = null, hidden = null;
 			var log = Scene.Log(() => Scene.Load(() =>
 			{
 				Scene.Add<GameStartWorker>();
@@ -143,6 +143,8 @@ namespace Game.Tests
 			{
 				Scene.Add<GameStartWorker>();
 				second = Scene.Add<Counter>();
+				hidden = Scene.Add<Counter>();
+				hidden.gameObject.SetActive(false);
 			}));
 			Assert.Contains("Error: GameStartWorker has been instantiated multiple times", log);
 			Assert.Equal(new[] { UpdateEvent.GAME_START }, first.events);
@@ -150,6 +152,7 @@ namespace Game.Tests
 			Application.LoadLevel(1);
 			Scene.Run(1);
 			Assert.Equal(new[] { UpdateEvent.GAME_START }, second.events);
+			Assert.Empty(hidden.events);
 		}
 
 		private static IEnumerator Note(List<string> notes, string name)
