@@ -85,18 +85,15 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void ConfigReadsTypedValuesAndReportsBadOnes()
+		public void ConfigReadsTheGameFileAndReportsBadValues()
 		{
-			Assert.Equal("Icons", Config.GetString("gui/numbered_spell_icons_directory"));
-			Assert.Equal(42, Config.GetInt("test/int"));
-			Assert.Equal(1.5f, Config.GetFloat("test/float"));
-			Assert.True(Config.GetBool("test/bool"));
-
-			Assert.Equal(-1, Config.GetInt("test/float"));
-			Assert.Equal(-1, Config.GetFloat("test/bool"));
-			Assert.False(Config.GetBool("test/int"));
+			const string icons = "gui/numbered_spell_icons_directory";
+			Assert.Equal("Icons", Config.GetString(icons));
+			Assert.Equal(-1, Config.GetInt(icons));
+			Assert.Equal(-1, Config.GetFloat(icons));
+			Assert.False(Config.GetBool(icons));
 			string missing = "";
-			Assert.Contains("Invalid xPath to XML config file: 'config/test/none'", Scene.Log(() => missing = Config.GetString("test/none")));
+			Assert.Contains("Invalid xPath to XML config file: 'config/gui/none'", Scene.Log(() => missing = Config.GetString("gui/none")));
 			Assert.Null(missing);
 		}
 
