@@ -11,7 +11,7 @@ public class GoogleUniversalAnalytics
 {
 	public enum HitType
 	{
-		Pageview, Appview, Event
+		Appview, Event
 	}
 
 	private readonly List<string> fields = new List<string>();

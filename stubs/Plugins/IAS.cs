@@ -42,7 +42,7 @@ namespace MELRATEC.Enums
 {
 	public enum AdSize
 	{
-		Big, Small
+		Big
 	}
 }
 

@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Text;
 
 namespace UnityEngine
 {
@@ -57,8 +56,6 @@ namespace UnityEngine
 		public GameObject gameObject { get; internal set; }
 		public Collider2D collider { get; internal set; }
 		public ContactPoint2D[] contacts { get; internal set; }
-		public Transform transform { get { return gameObject.transform; } }
-		public Rigidbody2D rigidbody { get { return gameObject.rigidbody2D; } }
 	}
 
 	/// <summary>
@@ -170,7 +167,6 @@ namespace UnityEngine
 	/// </summary>
 	public class Camera : Behaviour
 	{
-		public bool orthographic = true;
 		public float orthographicSize = 5;
 		public Rect rect = new Rect(0, 0, 1, 1);
 
@@ -227,15 +223,13 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public bool loop;
-		public bool isPlaying { get; private set; }
 
 		public void Play()
 		{
-			isPlaying = true;
 			if (clip != null) Debug.Log("play " + clip.name);
 		}
 
-		public void Stop() { isPlaying = false; }
+		public void Stop() { }
 
 		public static void PlayClipAtPoint(AudioClip clip, Vector3 position)
 		{
@@ -265,7 +259,6 @@ namespace UnityEngine
 
 	public class Renderer : Component
 	{
-		public bool enabled = true;
 		public Material material = new Material();
 	}
 
@@ -306,7 +299,6 @@ namespace UnityEngine
 	{
 		public Texture2D texture { get; private set; }
 		public Rect textureRect { get; private set; }
-		public Rect rect { get { return textureRect; } }
 
 		/// <summary>At 100 pixels a unit.</summary>
 		public Bounds bounds
@@ -323,7 +315,6 @@ namespace UnityEngine
 	public class TextAsset : Object
 	{
 		public byte[] bytes { get; internal set; }
-		public string text { get { return Encoding.UTF8.GetString(bytes); } }
 	}
 
 	/// <summary>
@@ -386,7 +377,6 @@ namespace UnityEngine
 		public static void SetInt(string key, int value) { values[key] = value; }
 		public static bool HasKey(string key) { return values.ContainsKey(key); }
 		public static void DeleteAll() { values.Clear(); }
-		public static void Save() { }
 	}
 
 	/// <summary>Writes each message as one line to standard output.</summary>
@@ -399,7 +389,7 @@ namespace UnityEngine
 
 	public enum DeviceType
 	{
-		Unknown, Handheld, Console, Desktop
+		Unknown, Handheld, Desktop
 	}
 
 	public static class SystemInfo

@@ -9,13 +9,13 @@ namespace UnityEngine
 {
 	public enum EventType
 	{
-		MouseDown = 0, MouseUp = 1, KeyDown = 4, Repaint = 7, Layout = 8, Used = 12,
+		MouseDown = 0, MouseUp = 1, KeyDown = 4, Repaint = 7, Used = 12,
 		mouseDown = 0, mouseUp = 1
 	}
 
 	public enum FocusType
 	{
-		Native, Keyboard, Passive
+		Passive
 	}
 
 	public enum ScaleMode
@@ -42,11 +42,8 @@ namespace UnityEngine
 	public class GUIContent
 	{
 		public string text;
-		public Texture image;
 
-		public GUIContent() { }
 		public GUIContent(string text) { this.text = text; }
-		public GUIContent(Texture image) { this.image = image; }
 	}
 
 	public class GUIStyleState
@@ -174,7 +171,6 @@ namespace UnityEngine
 		}
 
 		public static void Label(Rect position, string text, GUIStyle style = null) { Host.Record("Label", position, Quote(text), Styled(style)); }
-		public static void Label(Rect position, GUIContent content, GUIStyle style = null) { Label(position, content.text, style); }
 		public static void Box(Rect position, string text, GUIStyle style = null) { Host.Record("Box", position, Quote(text), Styled(style)); }
 
 		public static bool Button(Rect position, string text, GUIStyle style = null)

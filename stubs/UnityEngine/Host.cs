@@ -248,7 +248,7 @@ namespace UnityEngine
 
 		private static GameObject CloneTree(GameObject source, Transform parent, Dictionary<Object, Object> map)
 		{
-			var go = new GameObject(source.name) { tag = source.tag, layer = source.layer };
+			var go = new GameObject(source.name) { tag = source.tag };
 			if (!source.activeSelf) go.SetActive(false);
 			map[source] = go;
 			map[source.transform] = go.transform;

@@ -43,7 +43,6 @@ namespace UnityEngine
 			go.transform.root.gameObject.persistent = true;
 		}
 
-		public static Object Instantiate(Object original) { return Host.Instantiate(original); }
 		public static T Instantiate<T>(T original) where T : Object { return (T)Host.Instantiate(original); }
 
 		public static T[] FindObjectsOfType<T>() where T : Object
@@ -79,7 +78,7 @@ namespace UnityEngine
 
 	public enum PrimitiveType
 	{
-		Sphere, Capsule, Cylinder, Cube, Plane, Quad
+		Sphere
 	}
 
 	public sealed class GameObject : Object
@@ -89,9 +88,6 @@ namespace UnityEngine
 		private bool active = true;
 
 		public string tag = "Untagged";
-		public int layer;
-
-		public GameObject() : this("New Game Object") { }
 
 		public GameObject(string name)
 		{
@@ -103,7 +99,6 @@ namespace UnityEngine
 		}
 
 		public Transform transform { get { return (Transform)components[0]; } }
-		public GameObject gameObject { get { return this; } }
 		public bool activeSelf { get { return active; } }
 
 		public bool activeInHierarchy
@@ -114,7 +109,6 @@ namespace UnityEngine
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public Rigidbody2D rigidbody2D { get { return GetComponent<Rigidbody2D>(); } }
 		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
-		public Camera camera { get { return GetComponent<Camera>(); } }
 
 		public void SetActive(bool value)
 		{
@@ -148,11 +142,6 @@ namespace UnityEngine
 			components.Add(c);
 			Host.Sync(this);
 			return c;
-		}
-
-		public void SendMessage(string methodName, object value = null)
-		{
-			foreach (var c in components.ToArray()) Host.Send(c, methodName, value);
 		}
 
 		public static GameObject Find(string name)
@@ -192,12 +181,9 @@ namespace UnityEngine
 		public Renderer renderer { get { return owner.renderer; } }
 		public Rigidbody2D rigidbody2D { get { return owner.rigidbody2D; } }
 		public ParticleSystem particleSystem { get { return owner.particleSystem; } }
-		public Camera camera { get { return owner.camera; } }
 
 		public T GetComponent<T>() where T : class { return owner.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return owner.GetComponent(type); }
 		public T[] GetComponents<T>() where T : class { return owner.GetComponents<T>(); }
-		public void SendMessage(string methodName, object value = null) { owner.SendMessage(methodName, value); }
 	}
 
 	public class Behaviour : Component
@@ -239,8 +225,6 @@ namespace UnityEngine
 	public class MonoBehaviour : Behaviour
 	{
 		public Coroutine StartCoroutine(IEnumerator routine) { return Host.StartCoroutine(this, routine); }
-
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	/// <summary>

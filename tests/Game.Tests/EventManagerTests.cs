@@ -53,6 +53,7 @@ namespace Game.Tests
 			Assert.Equal(2, scores.events.Count);
 
 			EventManager.UnregisterListener(scores);
+			EventManager.UnregisterListener<PlayerGrounded>(new Heard<PlayerGrounded>());
 			EventManager.Trigger(new ScoreIncrement(entry));
 			Assert.Equal(2, scores.events.Count);
 		}
@@ -72,13 +73,6 @@ namespace Game.Tests
 
 			Assert.Equal(2, scores.events.Count);
 			Assert.Contains("null context", log);
-		}
-
-		[Fact]
-		public void UnregisteringATypeNeverUsedDoesNothing()
-		{
-			Scene.Load(Build);
-			EventManager.UnregisterListener<PlayerGrounded>(new Heard<PlayerGrounded>());
 		}
 	}
 }
