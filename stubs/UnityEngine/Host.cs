@@ -257,14 +257,23 @@ namespace UnityEngine
 			go.transform.SetParentKeepLocal(parent);
 			foreach (var c in source.components.Skip(1).Where(c => !c.destroyed))
 			{
-				var copy = (Component)c.CloneMembers();
+				var copy = (Component)Activator.CreateInstance(c.GetType(), true);
 				copy.gameObject = go;
-				copy.awoken = copy.enabledState = copy.started = false;
+				CopySerialized(c, copy);
 				go.components.Add(copy);
 				map[c] = copy;
 			}
 			foreach (var child in source.transform.children.ToList()) CloneTree(child.gameObject, go.transform, map);
 			return go;
+		}
+
+		/// <summary>Copies what Unity serializes, the public and [SerializeField] fields; the others keep their initial values.</summary>
+		private static void CopySerialized(Component from, Component to)
+		{
+			for (var type = from.GetType(); type != typeof(Component); type = type.BaseType)
+				foreach (var field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+					if (field.IsPublic || field.IsDefined(typeof(SerializeField)))
+						field.SetValue(to, field.GetValue(from));
 		}
 
 		private static void Remap(MonoBehaviour c, Dictionary<Object, Object> map)

@@ -49,8 +49,6 @@ namespace UnityEngine
 		{
 			return Host.SceneObjects().Where(go => go.activeInHierarchy).SelectMany(go => go.components.OfType<T>().Concat(new[] { go }.OfType<T>())).ToArray();
 		}
-
-		internal Object CloneMembers() { return (Object)MemberwiseClone(); }
 	}
 
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
@@ -188,6 +186,7 @@ namespace UnityEngine
 
 	public class Behaviour : Component
 	{
+		[SerializeField]
 		private bool isEnabled = true;
 
 		public bool enabled

@@ -131,11 +131,14 @@ namespace Game.Tests
 		[Fact]
 		public void TilerLaysLeftCentreAndRightTilesFromAGrowingPool()
 		{
-			Platform platform = null;
+			Platform platform = null, other = null;
 			Scene.Load(() =>
 			{
 				Base(0);
-				platform = NewPlatform("Platform");
+				var prefab = NewPlatform("Platform");
+				Host.Prefab(prefab.gameObject);
+				platform = UnityEngine.Object.Instantiate(prefab);
+				other = UnityEngine.Object.Instantiate(prefab);
 			});
 			var pool = GlobalParent.GetSubParent("Tile Pool");
 			Assert.Equal(2, pool.childCount);
@@ -147,11 +150,15 @@ namespace Game.Tests
 			Assert.Equal(new[] { 3.5f, 4.5f, 5.5f, 6.5f }, tiles.Select(t => t.position.x));
 			Assert.Equal(0, pool.childCount);
 
-			// Reloaded shorter from the pool: the earlier tiles are freed and two of them reused.
+			// Reloaded shorter from the pool: the earlier tiles are freed and two of them reused,
+			// each clone of the prefab freeing only its own.
+			other.Load(new Vector2(10, 1), 3);
 			platform.Load(new Vector2(0, 1), 2);
 			var active = platform.transform.Cast<Transform>().Where(t => t.gameObject.activeSelf).ToList();
 			Assert.Equal(new[] { "left", "right" }, active.Select(t => t.GetComponent<SpriteRenderer>().sprite.name));
 			Assert.Equal(4, platform.transform.childCount);
+			other.Load(new Vector2(10, 1), 1);
+			Assert.Equal(2, other.transform.Cast<Transform>().Count(t => t.gameObject.activeSelf));
 		}
 
 		[Fact]
