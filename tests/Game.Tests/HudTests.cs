@@ -14,7 +14,7 @@ namespace Game.Tests
 		private void Tutorial()
 		{
 			var panel = Scene.Gui<Panel>(100, 20);
-			panel.background = new Texture2D(1, 1) { name = "panel" };
+			panel.background = Scene.Tex("panel", 1, 1);
 			var text = panel.gameObject.AddComponent<Text>();
 			text.text = "Press [jump]!";
 			text.skin = panel.skin;
@@ -44,9 +44,9 @@ namespace Game.Tests
 			{
 				PlayerPrefs.SetInt("score", 4521);
 				var font = Scene.Gui<spriteFont>(40, 50);
-				font.background = new Texture2D(400, 50) { name = "digits" };
-				font.edge = new Texture2D(8, 4) { name = "edge" };
-				font.corner = new Texture2D(4, 4) { name = "corner" };
+				font.background = Scene.Tex("digits", 400, 50);
+				font.edge = Scene.Tex("edge", 8, 4);
+				font.corner = Scene.Tex("corner", 4, 4);
 			});
 			var cells = Host.Drawn.Where(d => d.StartsWith("DrawTextureWithTexCoords")).ToList();
 			Assert.Equal(7, cells.Count);
@@ -62,7 +62,7 @@ namespace Game.Tests
 		public void CurrentScoreIsDrawnUnpadded()
 		{
 			basic.Constants.currentScore = 305;
-			Scene.Load(() => Scene.Gui<spriteFont2>(40, 50, 10).background = new Texture2D(400, 50) { name = "digits" });
+			Scene.Load(() => Scene.Gui<spriteFont2>(40, 50, 10).background = Scene.Tex("digits", 400, 50));
 			Assert.Equal(new[] { "(10, 0, 40, 50) digits coords (0.3, 0, 0.1, 1)", "(38, 0, 40, 50) digits coords (0, 0, 0.1, 1)", "(66, 0, 40, 50) digits coords (0.5, 0, 0.1, 1)" },
 				Host.Drawn.Select(d => d.Substring(d.IndexOf(' ') + 1)));
 		}

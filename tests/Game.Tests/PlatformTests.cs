@@ -41,9 +41,9 @@ namespace Game.Tests
 			platform.offScreen = offScreen;
 			platform.pastPlayer = -100;
 			var tiler = platform.gameObject.AddComponent<PlatformTiler>();
-			tiler.leftTile = Sprite.Create(new Texture2D(100, 100) { name = "left" }, new Rect(0, 0, 100, 100), Vector2.zero);
-			tiler.centreTile = Sprite.Create(new Texture2D(100, 100) { name = "centre" }, new Rect(0, 0, 100, 100), Vector2.zero);
-			tiler.rightTile = Sprite.Create(new Texture2D(100, 100) { name = "right" }, new Rect(0, 0, 100, 100), Vector2.zero);
+			tiler.leftTile = Scene.Sprite("left", 100, 100);
+			tiler.centreTile = Scene.Sprite("centre", 100, 100);
+			tiler.rightTile = Scene.Sprite("right", 100, 100);
 			tiler.target = platform.gameObject;
 			return platform;
 		}
@@ -175,7 +175,7 @@ namespace Game.Tests
 				Host.Prefab(sprite.gameObject);
 				var decoration = platform.gameObject.AddComponent<PlatformDecoration>();
 				decoration.tilePrefab = sprite.gameObject;
-				decoration.sprites = new[] { Sprite.Create(new Texture2D(50, 50) { name = "grass" }, new Rect(0, 0, 50, 50), Vector2.zero) };
+				decoration.sprites = new[] { Scene.Sprite("grass", 50, 50) };
 				decoration.minCountPerUnit = decoration.maxCountPerUnit = 0.5f;
 				decoration.parent = new GameObject("Decorations").transform;
 				decoration.orderInLayer = 3;
