@@ -228,7 +228,6 @@ namespace UnityEngine
 				foreach (var c in o.components) c.destroyed = true;
 				objects.Remove(o);
 			}
-			coroutines.RemoveAll(c => c.owner.destroyed);
 		}
 
 		internal static Object Instantiate(Object original)
@@ -388,7 +387,7 @@ namespace UnityEngine
 		{
 			foreach (var co in coroutines.ToList())
 			{
-				if (co.owner.destroyed || !co.owner.gameObject.activeInHierarchy) co.done = true;
+				if (co.owner.destroyed) co.done = true;
 				else if (frameCount >= co.resumeFrame && Time.time >= co.resumeTime) Step(co);
 			}
 			coroutines.RemoveAll(c => c.done);
