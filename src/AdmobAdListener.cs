@@ -96,13 +96,14 @@ public class AdmobAdListener : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Sends a hit without calling beginHit first, unlike the dismiss and leave handlers below.
+	/// Sends an event hit, begun like the dismiss and leave handlers below.
 	/// </summary>
 	void OnPresentScreenInterstitial() {
 		if (this.debug) {
 			Debug.Log(GetType().ToString() + " - OnPresentScreenInterstitial() Fired.");
 		}
 
+		Analytics.gua.beginHit(GoogleUniversalAnalytics.HitType.Event);
 		Analytics.gua.addEventCategory("External Advertisement");
 		Analytics.gua.addScreenName("AdShown");
 		Analytics.gua.addSessionControl(false);
@@ -138,13 +139,14 @@ public class AdmobAdListener : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Sends a hit without calling beginHit first.
+	/// Sends an event hit when a banner ad is shown.
 	/// </summary>
 	void OnAdShown() {
 		if (this.debug) {
 			Debug.Log(GetType().ToString() + " - OnAdShown() Fired.");
 		}
 
+		Analytics.gua.beginHit(GoogleUniversalAnalytics.HitType.Event);
 		Analytics.gua.addEventCategory("External Adverts");
 		Analytics.gua.addScreenName("AdShown");
 		Analytics.gua.addSessionControl(false);

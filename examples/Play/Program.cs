@@ -25,6 +25,7 @@ using Object = UnityEngine.Object;
 public static class Program
 {
 	private static readonly GUISkin skin = new GUISkin();
+	private const string MoreGamesUrl = "http://www.arcade-hub.example/tag/unity";
 
 	public static void Main()
 	{
@@ -99,7 +100,7 @@ public static class Program
 		Gui<Panel>("Menu Panel", 0, 0, 300, 380).background = Tex("panel", 64, 64);
 		MenuButton("Play", -120).gameObject.AddComponent<ChangeScene>().sceneIndex = 1;
 		MenuButton("Sound", -60).gameObject.AddComponent<ToggleVolume>();
-		MenuButton("More games", 0).gameObject.AddComponent<OpenURL>();
+		MenuButton("More games", 0).gameObject.AddComponent<OpenURL>().URL = MoreGamesUrl;
 		MenuButton("Exit", 60).gameObject.AddComponent<Exit>();
 
 		var high = Gui<spriteFont>("High Score", -120, 140, 40, 40);
@@ -248,7 +249,7 @@ public static class Program
 		var sound = Button("Sound", 100, -150, 180, 50);
 		sound.gameObject.AddComponent<ToggleVolume>();
 		var more = Button("More games", 0, 80, 180, 50);
-		more.gameObject.AddComponent<OpenURL>();
+		more.gameObject.AddComponent<OpenURL>().URL = MoreGamesUrl;
 		var deathMenu = Add<InterstitialOnDeath>("Death Menu");
 		deathMenu.act = deathPanel.gameObject;
 		deathMenu.act2 = menu.gameObject;

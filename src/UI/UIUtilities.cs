@@ -47,22 +47,23 @@ namespace Assets.Scripts.UI {
                 throw new NullReferenceException ("No icons found at " + NUMBERED_ICON_DIRECTORY);
             }
 
-            cachedIcons = new List<Texture2D> ();
+            List<Texture2D> icons = new List<Texture2D> ();
 
             foreach (Texture2D tex in sprites) {
                 if (tex == null) {
                     throw new InvalidCastException ("Unable to load icon as Texture in " + NUMBERED_ICON_DIRECTORY);
                 }
 
-                // The match is unanchored, so it only requires a run of digits somewhere in the
-                // name.
-                if (!Regex.Match (tex.name, @"\d+").Success) {
+                // The whole name must be digits, as GetNumberedIcon parses it.
+                if (!Regex.Match (tex.name, @"^\d+$").Success) {
                     throw new NullReferenceException ("Numbered icons must ONLY have a number as their name: " + tex.name);
                 }
 
-                cachedIcons.Add (tex);
+                icons.Add (tex);
             }
 
+            // Cached only once every icon has passed, so a failed load is tried again.
+            cachedIcons = icons;
             return cachedIcons;
         }   
     }

@@ -371,6 +371,11 @@ namespace UnityEngine
 			return co;
 		}
 
+		internal static void StopCoroutines(MonoBehaviour owner)
+		{
+			foreach (var co in coroutines.Where(c => c.owner == owner)) co.done = true;
+		}
+
 		private static void Step(Coroutine co)
 		{
 			if (!co.routine.MoveNext())
@@ -388,7 +393,7 @@ namespace UnityEngine
 			foreach (var co in coroutines.ToList())
 			{
 				if (co.owner.destroyed) co.done = true;
-				else if (frameCount >= co.resumeFrame && Time.time >= co.resumeTime) Step(co);
+				else if (!co.done && frameCount >= co.resumeFrame && Time.time >= co.resumeTime) Step(co);
 			}
 			coroutines.RemoveAll(c => c.done);
 		}

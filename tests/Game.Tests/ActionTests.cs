@@ -47,7 +47,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void DisplayMessageShowsItsLabelForItsTimeInSteps()
+		public void DisplayMessageShowsItsLabelForItsTimeInStepsFromTheLastClick()
 		{
 			Load<DisplayMessage>(a =>
 			{
@@ -58,6 +58,9 @@ namespace Game.Tests
 			});
 			Click();
 			Assert.Contains("Label (0, 100, 80, 20) \"Saved\"", Host.Drawn);
+			Scene.Run(20);
+			Assert.Contains("Label (0, 100, 80, 20) \"Saved\"", Host.Drawn);
+			Click();
 			Scene.Run(20);
 			Assert.Contains("Label (0, 100, 80, 20) \"Saved\"", Host.Drawn);
 			Scene.Run(10);
@@ -124,10 +127,10 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void OpenUrlSendsItsHitThenOpensTheAdLink()
+		public void OpenUrlSendsItsHitThenOpensItsUrl()
 		{
-			Load<OpenURL>();
-			basic.Constants.adLink = "http://games.example/more";
+			Load<OpenURL>(a => a.URL = "http://games.example/more");
+			basic.Constants.adLink = "http://ads.example/1";
 			Assert.Equal("analytics hit: type=Event category=More Games screen=ButtonClicked session=end\nopen URL http://games.example/more\n", Click());
 		}
 

@@ -118,7 +118,6 @@ namespace Game.Tests
 			Assert.Equal(new[] { "click Go", "enter Go" }, observer.heard);
 			Assert.Equal("DrawTextureWithTexCoords (0, 0, 100, 40) hover", Host.Drawn[0]);
 			Host.Click(500, 500);
-			Scene.Run(1);
 			Host.PressKey(KeyCode.Space);
 			Scene.Run(1);
 			Assert.Equal(new[] { "click Go", "enter Go", "exit Go", "click Go" }, observer.heard);
@@ -243,6 +242,10 @@ namespace Game.Tests
 			list.AddObjectAt(new Item { name = "d" }, 1, true);
 			list.AddObjectAt(new Item { name = "e" }, 0, false);
 			Assert.Equal("ead", Scene.Names(list));
+			Host.Click(100, 80);
+			Scene.Run(1);
+			list.RemoveObject(0);
+			Assert.Equal("a", list.GetSelected().GetName());
 
 			list.Clear();
 			list.AddObject(new Item { name = "a" });
@@ -320,7 +323,7 @@ namespace Game.Tests
 			Assert.Equal(new[] { "DrawTexture (25, 25, 150, 100) frame", "DrawTextureWithTexCoords (50, 50, 100, 50) sprite" }, Host.Drawn.Take(2));
 			Assert.Equal("http://www.arcade-hub.example/tag/unity", basic.Constants.adLink);
 
-			advert.adTexture = Scene.Tex("loaded");
+			advert.adTexture = Scene.Tex("loaded", 400, 200);
 			Host.Click(100, 75);
 			var log = Scene.Log(() => Scene.Run(1));
 			Assert.Equal("DrawTextureWithTexCoords (50, 50, 100, 50) loaded", Host.Drawn[1]);
@@ -342,10 +345,11 @@ namespace Game.Tests
 					ias = Scene.Add<IAS>("IAS");
 					var ad = Scene.Gui<breakAd>(100, 50);
 					ad.upSprite = ad.hoverSprite = ad.downSprite = Scene.Sprite("sprite");
+					ad.hotkey = KeyCode.Return;
 					Act<OpenGameAd>(ad);
 				});
 				Assert.Equal((1, 1), (failed, hidden));
-				ias.LoadedAdTexture = Scene.Tex("ias advert");
+				ias.LoadedAdTexture = Scene.Tex("ias advert", 400, 200);
 				ias.LoadedAdInfo = new AdInfo { Description = "http://ads.example/game" };
 				Scene.Run(1);
 				Assert.Equal("DrawTextureWithTexCoords (0, 0, 100, 50) sprite", Host.Drawn[0]);
@@ -356,6 +360,9 @@ namespace Game.Tests
 				var log = Scene.Log(() => Scene.Run(1));
 				Assert.Equal("DrawTextureWithTexCoords (0, 0, 100, 50) ias advert", Host.Drawn[0]);
 				Assert.Contains("open URL http://ads.example/game", log);
+				Host.PressKey(KeyCode.Return);
+				Host.Click(500, 500);
+				Assert.Single(Scene.Log(() => Scene.Run(1)).Split('\n'), l => l.StartsWith("open URL"));
 			}
 			finally
 			{

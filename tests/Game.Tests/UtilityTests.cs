@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using Assets.Scripts.Application;
@@ -47,7 +48,7 @@ namespace Game.Tests
 				"AdmobAdListener - OnReceiveAd() Fired.",
 				"AdmobAdListener - OnFailedToReceiveAd() Fired. Error: timeout",
 				"AdmobAdListener - OnPresentScreenInterstitial() Fired.",
-				"analytics hit: category=External Advertisement screen=AdShown session=end",
+				"analytics hit: type=Event category=External Advertisement screen=AdShown session=end",
 				"AdmobAdListener - OnDismissScreenInterstitial() Fired.",
 				"analytics hit: type=Event category=External Advertisement screen=AdDismissed session=end"
 			}, log.TrimEnd().Split('\n'));
@@ -59,7 +60,7 @@ namespace Game.Tests
 				AdmobAdAgent.OnAdShown();
 				AdmobAdAgent.OnAdHidden();
 			});
-			Assert.Equal("analytics hit: type=Event category=External Adverts screen=AdClicked session=end\nanalytics hit: category=External Adverts screen=AdShown session=end\n", log);
+			Assert.Equal("analytics hit: type=Event category=External Adverts screen=AdClicked session=end\nanalytics hit: type=Event category=External Adverts screen=AdShown session=end\n", log);
 		}
 
 		[Fact]
@@ -104,6 +105,20 @@ namespace Game.Tests
 			Texture2D icon = Scene.Tex("placeholder");
 			Assert.Contains("No numbered icon for 99 found", Scene.Log(() => icon = UIUtilities.GetNumberedIcon(99)));
 			Assert.Null(icon);
+
+			var cache = typeof(UIUtilities).GetField("cachedIcons", BindingFlags.NonPublic | BindingFlags.Static);
+			var icons = Path.Combine(System.AppContext.BaseDirectory, "Resources", "Icons");
+			File.Copy(Path.Combine(icons, "1.png"), Path.Combine(icons, "1a.png"));
+			cache.SetValue(null, null);
+			try
+			{
+				Assert.Throws<System.NullReferenceException>(() => UIUtilities.GetNumberedIcon(2));
+			}
+			finally
+			{
+				File.Delete(Path.Combine(icons, "1a.png"));
+				cache.SetValue(null, null);
+			}
 		}
 
 		[Fact]

@@ -48,10 +48,10 @@ namespace Assets.Scripts.UI.Actions {
             // The display flag is set before the coroutine starts, so the label draws in the very
             // next OnGUI.
             displaying = true;
-            // The timer is reset, but an earlier coroutine may still be running and will also
-            // advance it.
+            // The timer is reset, and an earlier coroutine still running is stopped so that only
+            // one advances it.
             this.timer = 0;
-            // Runs a new coroutine on every press.
+            StopAllCoroutines();
             StartCoroutine(Display());
         }
 

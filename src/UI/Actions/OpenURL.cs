@@ -54,8 +54,7 @@ namespace Assets.Scripts.UI.Actions {
             Analytics.gua.addScreenName("ButtonClicked");
             Analytics.gua.addSessionControl(false);
             Analytics.gua.sendHit();
-		    // The link comes from the shared constant, not the URL field.
-		    FOG.API.GoToURL(basic.Constants.adLink);
+		    FOG.API.GoToURL(URL);
 		    // Reset after each open.
 		    activatedOnce = false;
 		}

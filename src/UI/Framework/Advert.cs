@@ -43,8 +43,8 @@ namespace Assets.Scripts.UI.Framework
 
         protected override void OnGUIProtected()
         {
-            // A hotkey press counts as a click even when the pointer is elsewhere.
-            if (Input.GetKeyDown(hotkey)) ExecuteActions(ButtonEvent.MOUSE_CLICK);
+            // A hotkey press counts as one click, in the repaint pass, wherever the pointer is.
+            if (Input.GetKeyDown(hotkey) && Event.current.type == EventType.Repaint) ExecuteActions(ButtonEvent.MOUSE_CLICK);
             rect = gTransform.GetPixelRect();
             // Font size follows the rect height, so a ratio of 0.5 on a 60 pixel rect gives size
             // 30.
@@ -110,15 +110,15 @@ namespace Assets.Scripts.UI.Framework
             Texture sheet;
             if (adTexture == null)
             {
-                // With no ad texture the sprite's own sheet is used; otherwise the sprite's rect
-                // is sampled from the ad texture instead.
+                // With no ad texture the sprite's own sheet is used; otherwise the ad texture is
+                // drawn whole instead.
                 sheet = sprite.texture;
             }
             else
             {
                 sheet = adTexture;
             }
-            Rect spriteCoords = sprite.textureRect;
+            Rect spriteCoords = adTexture == null ? sprite.textureRect : new Rect(0, 0, sheet.width, sheet.height);
             // Converts the sprite's pixel rect into 0 to 1 texture coordinates, so x 64 on a 256
             // wide sheet becomes 0.25.
             Rect uv = new Rect(

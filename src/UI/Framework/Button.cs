@@ -33,9 +33,10 @@ namespace Assets.Scripts.UI.Framework
 
         protected override void OnGUIProtected()
         {
-            // A hotkey press raises a click regardless of where the pointer is.
-            if (Input.GetKeyDown(hotkey)) ExecuteActions(ButtonEvent.MOUSE_CLICK);
+            // A hotkey press raises one click, in the repaint pass, regardless of where the pointer is.
+            if (Input.GetKeyDown(hotkey) && Event.current.type == EventType.Repaint) ExecuteActions(ButtonEvent.MOUSE_CLICK);
             rect = gTransform.GetPixelRect();
+            fontStyle.fontSize = (int) (rect.height*fontSizeRatio);
             DrawSprite(rect, SelectSprite());
             GUI.Label(rect, text, fontStyle);
             

@@ -116,13 +116,14 @@ namespace Assets.Scripts.UI.Framework
         {
             EnsureStarted();
             items.RemoveAt(index);
-            // The selection moves back one when its item is removed; removing a different item
-            // leaves the index unchanged even if it shifts.
+            // The selection moves back one when its item or an item before it is removed, so it
+            // stays on the same item.
             if (selected == index)
             {
                 if (selected > 0) --selected;
                 if (selected == 0 && items.Count == 0) selected = -1;
             }
+            else if (selected > index) --selected;
         }
 
         public void Clear()

@@ -53,8 +53,8 @@ namespace Assets.Scripts.UI.Framework
 
         protected override void OnGUIProtected()
         {
-            // A hotkey press counts as a click no matter where the pointer is.
-            if (Input.GetKeyDown(hotkey)) ExecuteActions(ButtonEvent.MOUSE_CLICK);
+            // A hotkey press counts as one click, in the repaint pass, no matter where the pointer is.
+            if (Input.GetKeyDown(hotkey) && Event.current.type == EventType.Repaint) ExecuteActions(ButtonEvent.MOUSE_CLICK);
             rect = gTransform.GetPixelRect();
             // Font size tracks the rect height, so a ratio of 0.5 on a 40 pixel rect gives size
             // 20.
@@ -106,8 +106,7 @@ namespace Assets.Scripts.UI.Framework
         private void DrawSprite(Rect guiRect, Sprite sprite)
         {
             Texture sheet;
-            // Once a loaded ad texture is set, it replaces the sprite sheet, and the sprite's rect
-            // is sampled from it.
+            // Once a loaded ad texture is set, it replaces the sprite sheet and is drawn whole.
             if (adTexture == null)
             {
                 sheet = sprite.texture;
@@ -116,7 +115,7 @@ namespace Assets.Scripts.UI.Framework
             {
                 sheet = adTexture;
             }
-            Rect spriteCoords = sprite.textureRect;
+            Rect spriteCoords = adTexture == null ? sprite.textureRect : new Rect(0, 0, sheet.width, sheet.height);
             // Normalises the pixel rect: a width of 128 on a 512 wide sheet becomes 0.25.
             Rect uv = new Rect(
                 spriteCoords.x/sheet.width,
