@@ -56,8 +56,9 @@ namespace Assets.Scripts.Application
         public static bool GetBool(string xPath)
         {
             var s = GetString(xPath);
-            // Case-sensitive: only lowercase "true" gives true; "True" or "1" give false.
-            return s.Equals("true");
+            // Case-sensitive: only lowercase "true" gives true; "True", "1" or a missing path give
+            // false.
+            return "true".Equals(s);
         }
 
         public static string GetString(string xPath)

@@ -57,8 +57,9 @@ namespace Assets.Scripts.Platforms
 		{
 			get
 			{
-				// Length is in tile units; x 3 and length 4 give an end at x 7.
-				return new Vector2(PosX + Length, PosY);
+				// Length is in tile units and x is half a tile right of the left edge; x 3 and
+				// length 4 give an end at x 6.5.
+				return new Vector2(PosX + Length - 0.5f, PosY);
 			}
 		}
 

@@ -161,10 +161,11 @@ namespace Assets.Scripts.Player {
         /// <param name="time">Time to hold the extra control grip for.</param>
         /// <param name="untilLanding">Whether or not to hold the extra control grip until the player has landed on the ground next.</param>
         public void ExtraControl(float time, bool untilLanding) {
-            // Each call starts another coroutine, and any earlier one still running will also
-            // clear the flag when it finishes.
+            // An earlier grant's coroutine is stopped, so only the newest grant's timer clears the
+            // flag.
             extraControl = true;
             extraControlUntilLanding = untilLanding;
+            StopAllCoroutines();
             StartCoroutine(ExtraControlCoroutine(time));
         }
 

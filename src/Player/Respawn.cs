@@ -18,7 +18,7 @@ namespace Assets.Scripts.Player {
         /// <summary>
         ///     This is the respawn message to display.
         /// </summary>
-		public string message = "Respawn";
+		public string message = "You died! Tap here to respawn!";
 
         /// <summary>
         ///     This is the messages GUIStyle.
@@ -144,7 +144,7 @@ namespace Assets.Scripts.Player {
             // Build the boarderline for the advert
             GUI.Box(rect.Expand(2f), string.Empty, textStyle);
 
-			GUI.Label (this.rect, "You died! Tap here to respawn!", textStyle);
+			GUI.Label (this.rect, message, textStyle);
 
 			// Input is read from the GUI event because the rest of the game is frozen by a zero
 			// time scale.

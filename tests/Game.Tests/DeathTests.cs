@@ -43,7 +43,7 @@ namespace Game.Tests
 			var music = GameObject.Find("Music").GetComponent<AudioSource>();
 			Assert.False(music.loop);
 			Assert.Equal(0, Time.timeScale);
-			Assert.Contains(Host.Drawn, d => d.StartsWith("Label (358, 480, 84, 4) \"You died! Tap here to respawn!\""));
+			Assert.Contains(Host.Drawn, d => d.StartsWith("Label (220, 480, 360, 4) \"You died! Tap here to respawn!\""));
 
 			Host.Click(10, 10);
 			Scene.Run(1);

@@ -33,7 +33,8 @@ namespace Assets.Scripts.Pickups.Types
 			box.size = new Vector2(normalScale.x * xScale, normalScale.y);
 
 			// The undo waits expandTimeMultiplier times the boost time; with 2 s and 1.2, that is
-			// 2.4 s.
+			// 2.4 s. An earlier boost's undo is stopped, so a renewed boost keeps its width.
+			StopAllCoroutines();
 			StartCoroutine(UndoInTime(evt.Time * expandTimeMultiplier));
 		}
 

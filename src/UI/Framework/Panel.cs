@@ -48,13 +48,16 @@ namespace Assets.Scripts.UI.Framework
             // its corner are rotated.
             GUIUtility.RotateAroundPivot(angle, new Vector2(rect.x, rect.y));
             GUI.DrawTexture(rect, edge);
-            // The corner is placed at the far end of the edge, pulled back by pixelInset, and is
-            // null-checked only through edge.
-            rect.x += rect.width;
-            rect.x -= pixelInset;
-            rect.width = corner.width;
-            rect.height = corner.height;
-            GUI.DrawTexture(rect, corner);
+            // The corner, when set, is placed at the far end of the edge, pulled back by
+            // pixelInset.
+            if (corner != null)
+            {
+                rect.x += rect.width;
+                rect.x -= pixelInset;
+                rect.width = corner.width;
+                rect.height = corner.height;
+                GUI.DrawTexture(rect, corner);
+            }
             GUI.matrix = oldMatrix;
         }
     }
