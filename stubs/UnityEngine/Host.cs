@@ -157,7 +157,7 @@ namespace UnityEngine
 		{
 			if (building || go.prefab || go.destroyed) return;
 			bool active = go.activeInHierarchy;
-			if (!active) coroutines.RemoveAll(c => c.owner.gameObject == go);
+			if (!active) StopCoroutines(c => c.owner.gameObject == go);
 			foreach (var c in go.components.ToList())
 			{
 				if (c.destroyed) continue;
@@ -371,9 +371,10 @@ namespace UnityEngine
 			return co;
 		}
 
-		internal static void StopCoroutines(MonoBehaviour owner)
+		/// <summary>Stops the coroutines that which picks: they are skipped and then dropped at the next step.</summary>
+		internal static void StopCoroutines(Func<Coroutine, bool> which)
 		{
-			foreach (var co in coroutines.Where(c => c.owner == owner)) co.done = true;
+			foreach (var co in coroutines.Where(which)) co.done = true;
 		}
 
 		private static void Step(Coroutine co)

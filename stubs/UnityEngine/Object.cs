@@ -224,7 +224,7 @@ namespace UnityEngine
 	public class MonoBehaviour : Behaviour
 	{
 		public Coroutine StartCoroutine(IEnumerator routine) { return Host.StartCoroutine(this, routine); }
-		public void StopAllCoroutines() { Host.StopCoroutines(this); }
+		public void StopAllCoroutines() { Host.StopCoroutines(c => c.owner == this); }
 	}
 
 	/// <summary>
