@@ -13,16 +13,16 @@ namespace Assets.Scripts.UI.Framework
         public float fontSizeRatio;
         public Color textColor;
 
-        private GUIStyle buttonStyle;
+        private GUIStyle labelStyle;
 
         protected override void StartProtected()
         {
             // The label style is copied so that changing size and colour does not alter the shared
             // skin.
-            buttonStyle = new GUIStyle(skin.label);
+            labelStyle = new GUIStyle(skin.label);
             // The override is applied once at Start, so a later change to textureOverride has no
             // effect.
-            if (textureOverride != null) buttonStyle.normal.background = textureOverride;
+            if (textureOverride != null) labelStyle.normal.background = textureOverride;
         }
 
         protected override void OnGUIProtected()
@@ -30,9 +30,9 @@ namespace Assets.Scripts.UI.Framework
             Rect rect = gTransform.GetPixelRect();
             // The font scales with rect height, so a ratio of 0.4 on a 50 pixel rect gives size
             // 20.
-            buttonStyle.fontSize = (int)(rect.height * fontSizeRatio);
-            buttonStyle.normal.textColor = textColor;
-            GUI.Label(rect, text, buttonStyle);
+            labelStyle.fontSize = (int)(rect.height * fontSizeRatio);
+            labelStyle.normal.textColor = textColor;
+            GUI.Label(rect, text, labelStyle);
         }
     }
 }

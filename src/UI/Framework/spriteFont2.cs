@@ -61,19 +61,19 @@ namespace Assets.Scripts.UI.Framework
 				return;
 			
 			/*border of screen*/
-			Rect left = new Rect(pos.x, pos.y-edge.height+pixelInset, dim.x, edge.height);
-			DrawEdge(left,0);
+			Rect top = new Rect(pos.x, pos.y-edge.height+pixelInset, dim.x, edge.height);
+			DrawEdge(top,0);
 			
-			// Right and bottom use dim.y as length because they are drawn rotated 90 and 270
+			// Right and left use dim.y as length because they are drawn rotated 90 and 270
 			// degrees.
 			Rect right = new Rect(pos.x + dim.x + edge.height-pixelInset-.5f, pos.y-1, dim.y, edge.height);
 			DrawEdge(right,90);
 			
-			Rect top = new Rect(pos.x + dim.x-1, pos.y + dim.y + edge.height-pixelInset-1, dim.x, edge.height);
-			DrawEdge(top, 180);
+			Rect bottom = new Rect(pos.x + dim.x-1, pos.y + dim.y + edge.height-pixelInset-1, dim.x, edge.height);
+			DrawEdge(bottom, 180);
 			
-			Rect bottom = new Rect(pos.x-edge.height+pixelInset-.5f, pos.y + dim.y, dim.y, edge.height);
-			DrawEdge(bottom, 270);			
+			Rect left = new Rect(pos.x-edge.height+pixelInset-.5f, pos.y + dim.y, dim.y, edge.height);
+			DrawEdge(left, 270);			
 		}
 		
 		/*Draws an edge(not corner) at an angle from the rectangle specified*/

@@ -8,14 +8,14 @@ namespace Assets.Scripts.Utilities.Extensions {
         /// example, 0.75 allows ±0.25. The result is not renormalised.
         /// </summary>
         public static Vector3 RandomizeDirection (this Vector3 from, float accuracy) {
-            Vector3 returneur = from.normalized;
+            Vector3 direction = from.normalized;
 
             accuracy = Mathf.Clamp01 (accuracy * -1 + 1);
-            returneur.x += Random.Range (-accuracy, accuracy);
-            returneur.y += Random.Range (-accuracy, accuracy);
-            returneur.z += Random.Range (-accuracy, accuracy);
+            direction.x += Random.Range (-accuracy, accuracy);
+            direction.y += Random.Range (-accuracy, accuracy);
+            direction.z += Random.Range (-accuracy, accuracy);
             
-            return returneur;
+            return direction;
         }
 
         public static Vector3 Copy (this Vector3 from) {
