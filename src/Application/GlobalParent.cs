@@ -57,7 +57,7 @@ namespace Assets.Scripts.Application
 				retVal = new GameObject(name).transform;
 				retVal.parent = globalParent;
 			}
-			return retVal.transform;
+			return retVal;
 		}
 
 

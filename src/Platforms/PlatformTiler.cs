@@ -56,10 +56,8 @@ namespace Assets.Scripts.Platforms
 			var tile = PlatformTilePool.instance.Get();
 			tile.GetComponent<SpriteRenderer>().sprite = sprite;
 
-			var loc = new Vector2(position, 0);
-
 			tile.transform.parent = transform;
-			tile.transform.localPosition = loc;
+			tile.transform.localPosition = new Vector2(position, 0);
 			tiles.Add(tile);
 		}
 

@@ -61,9 +61,7 @@ namespace Assets.Scripts.Score {
         /// <summary>
         ///     The rectangle that the popup will be drewn within.
         /// </summary>
-# pragma warning disable 109
-        new Rect rect;
-#pragma warning restore 109
+        private Rect rect;
         /// <summary>
         ///     The height value of the popup.
         /// </summary>

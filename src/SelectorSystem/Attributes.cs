@@ -69,8 +69,7 @@ namespace Assets.Scripts.SelectorSystem
         public bool MatchesSelection(int selection)
         {
             // A null array from an explicit null argument would throw here.
-            bool match = selectionIDs.Contains(selection);
-            return match;
+            return selectionIDs.Contains(selection);
         }
 
         /// <summary>

@@ -23,28 +23,26 @@ namespace Assets.Scripts.UI
         /// </summary>
         public static Vector2 Position(this Anchor e, Vector2 origin)
         {
-            float xx = origin.x;
-            float yy = origin.y;
             // Coordinates are GUI-style with y growing downward: NORTH has y 0 and SOUTH has y
             // equal to the origin height.
             switch (e)
             {
                 case Anchor.CENTRE:
-                    return new Vector2(xx / 2, yy / 2);
+                    return new Vector2(origin.x / 2, origin.y / 2);
                 case Anchor.NORTH:
-                    return new Vector2(xx / 2, 0);
+                    return new Vector2(origin.x / 2, 0);
                 case Anchor.NORTH_EAST:
-                    return new Vector2(xx, 0);
+                    return new Vector2(origin.x, 0);
                 case Anchor.EAST:
-                    return new Vector2(xx, yy / 2);
+                    return new Vector2(origin.x, origin.y / 2);
                 case Anchor.SOUTH_EAST:
-                    return new Vector2(xx, yy);
+                    return new Vector2(origin.x, origin.y);
                 case Anchor.SOUTH:
-                    return new Vector2(xx / 2, yy);
+                    return new Vector2(origin.x / 2, origin.y);
                 case Anchor.SOUTH_WEST:
-                    return new Vector2(0, yy);
+                    return new Vector2(0, origin.y);
                 case Anchor.WEST:
-                    return new Vector2(0, yy / 2);
+                    return new Vector2(0, origin.y / 2);
                 case Anchor.NORTH_WEST:
                     return new Vector2(0, 0);
             }

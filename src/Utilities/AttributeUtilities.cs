@@ -10,26 +10,24 @@ namespace Assets.Scripts.Utilities {
         /// </summary>
         public static T GetAttribute <T>(FieldInfo field) where T : Attribute
         {
-            Attribute[] attributes = (Attribute[])field.GetCustomAttributes(typeof(T), true);
+            var attributes = field.GetCustomAttributes(typeof(T), true);
 
             if (attributes.Length != 1) {
                 return null;
             }
             
-            T attribute = (T)attributes[0];
-            return attribute;
+            return (T)attributes[0];
         }
 
         public static T GetAttribute <T>(Type type) where T : Attribute
         {
-            Attribute[] attributes = (Attribute[])type.GetCustomAttributes(typeof(T), true);
+            var attributes = type.GetCustomAttributes(typeof(T), true);
 
             if (attributes.Length != 1) {
                 return null;
             }
 
-            T attribute = (T)attributes[0];
-            return attribute;
+            return (T)attributes[0];
         }
 
         /// <summary>
@@ -40,7 +38,7 @@ namespace Assets.Scripts.Utilities {
                 return false;
             }
 
-            var attributes = (Attribute[]) field.GetCustomAttributes(typeof(T), true);
+            var attributes = field.GetCustomAttributes(typeof(T), true);
             return attributes.Length >= 1;
         }
 
@@ -48,7 +46,7 @@ namespace Assets.Scripts.Utilities {
         /// True for one or more matches, including inherited ones.
         /// </summary>
         public static bool HasAttribute <T> (Type type) where T : Attribute {
-            var attributes = (Attribute[]) type.GetCustomAttributes(typeof(T), true);
+            var attributes = type.GetCustomAttributes(typeof(T), true);
             return attributes.Length >= 1;
         }
     }

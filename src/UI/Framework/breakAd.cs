@@ -147,9 +147,7 @@ namespace Assets.Scripts.UI.Framework
             // grows upward, using Screen.height.
             float y2 = Screen.height - rect.y - rect.height;
             float y1 = y2 + rect.height;
-            float pX = point.x;
-            float pY = point.y;
-            return pX >= x1 && pX <= x2 && pY >= y2 && pY <= y1;
+            return point.x >= x1 && point.x <= x2 && point.y >= y2 && point.y <= y1;
         }
 
         /// <summary>

@@ -29,7 +29,7 @@ namespace Assets.Scripts.UI.Menus
 			texture = meshRend.material.mainTexture;
 
 			// Texture size is read once; swapping the material texture later is not picked up.
-			textureSize = new Vector2((float)texture.width, (float)texture.height);
+			textureSize = new Vector2(texture.width, texture.height);
 			CalculateSize();
 			prevScreenDims = new Vector2( Screen.width, Screen.height );
 		}

@@ -27,8 +27,7 @@ namespace Assets.Scripts.UI.Menus {
             // height of 800, size1 600 and size2 200 give y 0.25 and height 0.5.
             float perc1 = size1 / Screen.height;
             float perc2 = size2 / Screen.height;
-            var rect = new Rect(0, perc2, 1.0f, perc1-perc2);
-            targetCam.rect = rect;
+            targetCam.rect = new Rect(0, perc2, 1.0f, perc1-perc2);
 
         }
     }

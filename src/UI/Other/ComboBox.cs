@@ -75,8 +75,7 @@ namespace Assets.Scripts.UI.Other {
                 Rect listRect = new Rect(rect.x, rect.y, rect.width, listStyle.CalcHeight(listContent[0], 1.0f)*listContent.Length);
                 GUI.Box(listRect, string.Empty, boxStyle);
 
-                int newIndex = GUI.SelectionGrid(listRect, selectedItemIndex, listContent, 1, listStyle);
-                selectedItemIndex = newIndex;
+                selectedItemIndex = GUI.SelectionGrid(listRect, selectedItemIndex, listContent, 1, listStyle);
             }
             
             if (done) {

@@ -8,17 +8,14 @@ namespace Assets.Scripts.Utilities.Extensions
 	{
 		public static T SelectRandom<T>(this HashSet<T> list)
 		{
-			int size = list.Count;
 			// Range with ints excludes the upper bound, so index lies in 0..Count-1.
-			int index = UnityEngine.Random.Range(0,size);
+			int index = UnityEngine.Random.Range(0,list.Count);
 			
 			// HashSet has no indexer, so the set is copied to an array each call, costing O(n).
 			T[] array = new T[list.Count];
 			list.CopyTo(array);
 			// An empty set gives index 0 on an empty array and throws.
-			T result = array[index];
-			
-			return result;
+			return array[index];
 		}
 	}
 }
