@@ -108,17 +108,19 @@ namespace Assets.Scripts.UI.Framework
                     posAd.dimensionsResult.y+50);
             GUI.DrawTexture(actualSize, adBackground);
             Texture sheet;
+            Rect spriteCoords;
             if (adTexture == null)
             {
                 // With no ad texture the sprite's own sheet is used; otherwise the ad texture is
                 // drawn whole instead.
                 sheet = sprite.texture;
+                spriteCoords = sprite.textureRect;
             }
             else
             {
                 sheet = adTexture;
+                spriteCoords = new Rect(0, 0, sheet.width, sheet.height);
             }
-            Rect spriteCoords = adTexture == null ? sprite.textureRect : new Rect(0, 0, sheet.width, sheet.height);
             // Converts the sprite's pixel rect into 0 to 1 texture coordinates, so x 64 on a 256
             // wide sheet becomes 0.25.
             Rect uv = new Rect(

@@ -106,16 +106,18 @@ namespace Assets.Scripts.UI.Framework
         private void DrawSprite(Rect guiRect, Sprite sprite)
         {
             Texture sheet;
+            Rect spriteCoords;
             // Once a loaded ad texture is set, it replaces the sprite sheet and is drawn whole.
             if (adTexture == null)
             {
                 sheet = sprite.texture;
+                spriteCoords = sprite.textureRect;
             }
             else
             {
                 sheet = adTexture;
+                spriteCoords = new Rect(0, 0, sheet.width, sheet.height);
             }
-            Rect spriteCoords = adTexture == null ? sprite.textureRect : new Rect(0, 0, sheet.width, sheet.height);
             // Normalises the pixel rect: a width of 128 on a 512 wide sheet becomes 0.25.
             Rect uv = new Rect(
                 spriteCoords.x/sheet.width,
